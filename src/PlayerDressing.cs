@@ -1,0 +1,164 @@
+using UnityEngine;
+
+/// <summary>
+/// Spawns the head, weapon and backpack models matching the equipped ids and attaches them to the
+/// matching anchor.
+/// </summary>
+public class PlayerDressing : MonoBehaviour {
+	public Transform head;
+	public Transform back;
+	public Transform weapon;
+
+	public GameObject Inventory_Shop_Head_T1;
+	public GameObject Inventory_Shop_Head_T2;
+	public GameObject Inventory_Shop_Head_T3;
+	public GameObject Inventory_Shop_Head_MDK;
+	public GameObject Inventory_Shop_Head_VR;
+	public GameObject Inventory_Shop_Head_Cube;
+
+	public GameObject Inventory_Shop_Weapon_PlasmaMK1;
+	public GameObject Inventory_Shop_Weapon_PlasmaMK2;
+	public GameObject Inventory_Shop_Weapon_PlasmaMK3;
+	public GameObject Inventory_Shop_Weapon_PlasmaMK4;
+	public GameObject Inventory_Shop_Weapon_PlasmaMK5;
+	public GameObject Inventory_Shop_Weapon_PlasmaMK6;
+	public GameObject Inventory_Shop_Weapon_PlasmaMK7;
+
+	public GameObject Inventory_Shop_Back_Null;
+	public GameObject Inventory_Shop_Back_ShieldGen1;
+	public GameObject Inventory_Shop_Back_Drone1;
+	public GameObject Inventory_Shop_Back_Nano1;
+	public GameObject Inventory_Shop_Back_Tasty1;
+
+	private GameObject equippedHead;
+	private GameObject equippedWeapon;
+	private GameObject equippedBack;
+
+	// Use this for initialization
+	void Start () {
+		// Each Change method can be called again later; it destroys the previous model before
+		// spawning the new one.
+		ChangeHead();
+		ChangeWeapon();
+		ChangeBack();
+	}
+
+	/// <summary>
+	/// A Null head id shows the T1 model; an unknown id leaves no head shown, since the old one was
+	/// already destroyed.
+	/// </summary>
+	public void ChangeHead(){
+		bool change = true;
+		if (equippedHead != null) {
+			Destroy (equippedHead);
+		}
+		switch(GameControl._instance.statsEquippedHead){
+		case "Inventory_Shop_Head_Null":
+			equippedHead = Instantiate(Inventory_Shop_Head_T1, new Vector3(0.0f, 0.0f, 0.0f), Quaternion.identity) as GameObject;
+			break;
+		case "Inventory_Shop_Head_T1":
+			equippedHead = Instantiate(Inventory_Shop_Head_T1, new Vector3(0.0f, 0.0f, 0.0f), Quaternion.identity) as GameObject;
+			break;
+		case "Inventory_Shop_Head_T2":
+			equippedHead = Instantiate(Inventory_Shop_Head_T2, new Vector3(0.0f, 0.0f, 0.0f), Quaternion.identity) as GameObject;
+			break;
+		case "Inventory_Shop_Head_T3":
+			equippedHead = Instantiate(Inventory_Shop_Head_T3, new Vector3(0.0f, 0.0f, 0.0f), Quaternion.identity) as GameObject;
+			break;
+		case "Inventory_Shop_Head_MDK":
+			equippedHead = Instantiate(Inventory_Shop_Head_MDK, new Vector3(0.0f, 0.0f, 0.0f), Quaternion.identity) as GameObject;
+			break;
+		case "Inventory_Shop_Head_VR":
+			equippedHead = Instantiate(Inventory_Shop_Head_VR, new Vector3(0.0f, 0.0f, 0.0f), Quaternion.identity) as GameObject;
+			break;
+		case "Inventory_Shop_Head_Cube":
+			equippedHead = Instantiate(Inventory_Shop_Head_Cube, new Vector3(0.0f, 0.0f, 0.0f), Quaternion.identity) as GameObject;
+			break;
+		default:
+			change = false;
+			break;
+		}
+		if (change)
+		{
+			// Parenting then zeroing localPosition places the model exactly on the anchor,
+			// whatever world position it spawned at.
+			equippedHead.transform.parent = head;
+			equippedHead.transform.position = new Vector3(0.0f, 0.0f, 0.0f);
+			equippedHead.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
+		}
+	}
+
+	public void ChangeWeapon(){
+		bool change = true;
+		if (equippedWeapon != null) {
+			Destroy (equippedWeapon);
+		}
+		// Each weapon id shows the model one step further along the list, and the Null id shows
+		// the MK1 model.
+		switch(GameControl._instance.statsEquippedWeapon){
+		case "Inventory_Shop_Weapon_Null":
+			equippedWeapon = Instantiate(Inventory_Shop_Weapon_PlasmaMK1, new Vector3(0.0f, 0.0f, 0.0f), Quaternion.identity) as GameObject;
+			break;
+		case "Inventory_Shop_Weapon_PlasmaMK1":
+			equippedWeapon = Instantiate(Inventory_Shop_Weapon_PlasmaMK2, new Vector3(0.0f, 0.0f, 0.0f), Quaternion.identity) as GameObject;
+			break;
+		case "Inventory_Shop_Weapon_PlasmaMK2":
+			equippedWeapon = Instantiate(Inventory_Shop_Weapon_PlasmaMK3, new Vector3(0.0f, 0.0f, 0.0f), Quaternion.identity) as GameObject;
+			break;
+		case "Inventory_Shop_Weapon_PlasmaMK3":
+			equippedWeapon = Instantiate(Inventory_Shop_Weapon_PlasmaMK4, new Vector3(0.0f, 0.0f, 0.0f), Quaternion.identity) as GameObject;
+			break;
+		case "Inventory_Shop_Weapon_PlasmaMK4":
+			equippedWeapon = Instantiate(Inventory_Shop_Weapon_PlasmaMK5, new Vector3(0.0f, 0.0f, 0.0f), Quaternion.identity) as GameObject;
+			break;
+		case "Inventory_Shop_Weapon_PlasmaMK5":
+			equippedWeapon = Instantiate(Inventory_Shop_Weapon_PlasmaMK6, new Vector3(0.0f, 0.0f, 0.0f), Quaternion.identity) as GameObject;
+			break;
+		case "Inventory_Shop_Weapon_PlasmaMK6":
+			equippedWeapon = Instantiate(Inventory_Shop_Weapon_PlasmaMK7, new Vector3(0.0f, 0.0f, 0.0f), Quaternion.identity) as GameObject;
+			break;
+		default:
+			change = false;
+			break;
+		}
+		if (change)
+		{
+			equippedWeapon.transform.parent = weapon;
+			equippedWeapon.transform.position = new Vector3(0.0f, 0.0f, 0.0f);
+			equippedWeapon.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
+		}
+	}
+	public void ChangeBack(){
+		bool change = true;
+		if (equippedBack != null) {
+			Destroy (equippedBack);
+		}
+		// Unlike head and weapon, the Null backpack has its own model.
+		switch (GameControl._instance.statsEquippedBack) {		
+		case "Inventory_Shop_Back_Null":
+			equippedBack = Instantiate (Inventory_Shop_Back_Null, new Vector3 (0.0f, 0.0f, 0.0f), Quaternion.identity) as GameObject;
+			break;
+		case "Inventory_Shop_Back_ShieldGen1":
+			equippedBack = Instantiate (Inventory_Shop_Back_ShieldGen1, new Vector3 (0.0f, 0.0f, 0.0f), Quaternion.identity) as GameObject;
+			break;
+		case "Inventory_Shop_Back_Drone1":
+			equippedBack = Instantiate (Inventory_Shop_Back_Drone1, new Vector3 (0.0f, 0.0f, 0.0f), Quaternion.identity) as GameObject;
+			break;
+		case "Inventory_Shop_Back_Nano1":
+			equippedBack = Instantiate (Inventory_Shop_Back_Nano1, new Vector3 (0.0f, 0.0f, 0.0f), Quaternion.identity) as GameObject;
+			break;
+		case "Inventory_Shop_Back_Tasty1":
+			equippedBack = Instantiate (Inventory_Shop_Back_Tasty1, new Vector3 (0.0f, 0.0f, 0.0f), Quaternion.identity) as GameObject;
+			break;
+		default:
+			change = false;
+			break;
+		}
+		if (change)
+		{
+			equippedBack.transform.parent = back;
+			equippedBack.transform.position = new Vector3 (0.0f, 0.0f, 0.0f);
+			equippedBack.transform.localPosition = new Vector3 (0.0f, 0.0f, 0.0f);
+		}
+	}
+}
