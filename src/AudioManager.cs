@@ -67,6 +67,7 @@ public class AudioManager : MonoBehaviour
 
             music.transform.parent = this.transform;
             music.transform.localPosition = Vector3.zero;
+            Init();
         }
         //If instance already exists and it's not this:
         else if (_instance != this)
@@ -74,6 +75,8 @@ public class AudioManager : MonoBehaviour
             //Then destroy this. This enforces our singleton pattern,
             //    meaning there can only ever be one instance of an 
             //    AudioManager
+            // Each scene's copy first moves the kept manager to that scene's camera.
+            _instance.Init();
             Destroy(gameObject);
         }
     }

@@ -33,6 +33,7 @@ public class OptionsUIScript : MonoBehaviour
 
 		GameObject.Find ("Options_Music_Mute_Button").GetComponentInChildren<Text> ().text = MultiLanguage._instance.getLiteral ("options.musicMute." + musicMute);
 		GameObject.Find ("Options_Fx_Mute_Button").GetComponentInChildren<Text> ().text = MultiLanguage._instance.getLiteral ("options.fxMute." + fxMute);
+		GameObject.Find ("Options_Control_Button").GetComponentInChildren<Text> ().text = MultiLanguage._instance.getLiteral ("options.controls." + GameControl._instance.gameControls);
 		GameObject.Find ("Options_Language_Button").GetComponentInChildren<Text> ().text = MultiLanguage._instance.getLiteral ("options.language");
 		GameObject.Find ("Options_About_Button").GetComponentInChildren<Text> ().text = MultiLanguage._instance.getLiteral ("options.about");
 		GameObject.Find ("Options_Back_Button").GetComponentInChildren<Text> ().text = MultiLanguage._instance.getLiteral ("common.back");
@@ -78,6 +79,7 @@ public class OptionsUIScript : MonoBehaviour
 		// Mute labels use the cached 0/1 fields, which the mute handlers keep in step.
 		GameObject.Find ("Options_Music_Mute_Button").GetComponentInChildren<Text> ().text = MultiLanguage._instance.getLiteral ("options.musicMute." + musicMute);
 		GameObject.Find ("Options_Fx_Mute_Button").GetComponentInChildren<Text> ().text = MultiLanguage._instance.getLiteral ("options.fxMute." + fxMute);
+		GameObject.Find ("Options_Control_Button").GetComponentInChildren<Text> ().text = MultiLanguage._instance.getLiteral ("options.controls." + GameControl._instance.gameControls);
 		GameObject.Find ("Options_Language_Button").GetComponentInChildren<Text> ().text = MultiLanguage._instance.getLiteral ("options.language");
 		GameObject.Find ("Options_About_Button").GetComponentInChildren<Text> ().text = MultiLanguage._instance.getLiteral ("options.about");
 		GameObject.Find ("Options_Back_Button").GetComponentInChildren<Text> ().text = MultiLanguage._instance.getLiteral ("common.back");
