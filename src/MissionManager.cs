@@ -225,6 +225,8 @@ public class MissionManager : MonoBehaviour {
     /// </summary>
     /// <param name="numMission">Número de misión</param>
 	public void GenerateMision(int numMission){
+        // The slot's own kind is excluded as well, so the new mission is of another kind.
+        int oldKind = (numMission == 1) ? GameControl._instance.mission1Kind : (numMission == 2) ? GameControl._instance.mission2Kind : GameControl._instance.mission3Kind;
 
         switch(numMission){
             case 1:
@@ -233,7 +235,7 @@ public class MissionManager : MonoBehaviour {
                     // Random.Range with int bounds excludes the upper bound, so kinds run from 0
                     // to getMaxMission() - 1.
                     GameControl._instance.mission1Kind = UnityEngine.Random.Range(0, Constants._instance.getMaxMission());
-                } while ((GameControl._instance.mission1Kind == GameControl._instance.mission2Kind) || (GameControl._instance.mission1Kind == GameControl._instance.mission3Kind));
+                } while ((GameControl._instance.mission1Kind == GameControl._instance.mission2Kind) || (GameControl._instance.mission1Kind == GameControl._instance.mission3Kind) || (GameControl._instance.mission1Kind == oldKind));
 
                 mission1CompleteAnounced = false;
                 break;
@@ -241,7 +243,7 @@ public class MissionManager : MonoBehaviour {
                 do
                 {
                     GameControl._instance.mission2Kind = UnityEngine.Random.Range(0, Constants._instance.getMaxMission());
-                } while ((GameControl._instance.mission2Kind == GameControl._instance.mission1Kind) || (GameControl._instance.mission2Kind == GameControl._instance.mission3Kind));
+                } while ((GameControl._instance.mission2Kind == GameControl._instance.mission1Kind) || (GameControl._instance.mission2Kind == GameControl._instance.mission3Kind) || (GameControl._instance.mission2Kind == oldKind));
 
                 mission2CompleteAnounced = false;
                 break;
@@ -250,7 +252,7 @@ public class MissionManager : MonoBehaviour {
                 do
                 {
                     GameControl._instance.mission3Kind = UnityEngine.Random.Range(0, Constants._instance.getMaxMission());
-                } while ((GameControl._instance.mission3Kind == GameControl._instance.mission1Kind) || (GameControl._instance.mission3Kind == GameControl._instance.mission2Kind));
+                } while ((GameControl._instance.mission3Kind == GameControl._instance.mission1Kind) || (GameControl._instance.mission3Kind == GameControl._instance.mission2Kind) || (GameControl._instance.mission3Kind == oldKind));
 
                 mission3CompleteAnounced = false;
                 break;
