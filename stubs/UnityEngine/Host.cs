@@ -224,7 +224,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>Calls a message by name, public or not, with the argument when it takes one.</summary>
-		public static void Call(Component target, string name, object arg)
+		internal static void Call(Component target, string name, object arg)
 		{
 			Type type = target.GetType();
 			if (!methods.TryGetValue((type, name), out MethodInfo m))

@@ -68,7 +68,6 @@ namespace UnityEngine
 	{
 		public Vector3 size = new Vector3(1, 1, 1);
 		public Material sharedMaterial;
-		public Material material { get { return sharedMaterial; } set { sharedMaterial = value; } }
 		public Bounds bounds { get { return new Bounds(transform.position, size); } }
 	}
 

@@ -66,7 +66,6 @@ namespace UnityEngine
 		public int layer;
 		[NonSerialized] internal bool active = true;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name, params Type[] types)
 		{
 			this.name = name;
@@ -80,7 +79,6 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get { return (Transform)components[0]; } }
-		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return active; } }
 		public bool activeInHierarchy
 		{
@@ -129,7 +127,6 @@ namespace UnityEngine
 			foreach (Transform child in go.transform.children) Collect(child.gameObject, found);
 		}
 
-		public void SendMessage(string methodName) { SendMessage(methodName, null); }
 		public void SendMessage(string methodName, object value)
 		{
 			foreach (Component c in components.ToArray())

@@ -17,7 +17,7 @@ namespace UnityEngine
 		public static float unscaledTime { get; internal set; }
 	}
 
-	public enum KeyCode { None, Escape, Space, Return, LeftArrow, RightArrow, UpArrow, DownArrow }
+	public enum KeyCode { None, Escape }
 
 	/// <summary>The host holds keys and buttons; "down" is true on the first frame one is held.</summary>
 	public static class Input
@@ -71,7 +71,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Console.WriteLine(message); }
-		public static void LogError(object message) { Console.Error.WriteLine(message); }
 	}
 
 	/// <summary>Preferences kept as JSON in a small file under persistentDataPath.</summary>
@@ -95,7 +94,6 @@ namespace UnityEngine
 		internal static void Reload() { values = null; }
 
 		public static void SetInt(string key, int value) { SetString(key, value.ToString()); }
-		public static int GetInt(string key) { return int.TryParse(GetString(key), out int v) ? v : 0; }
 		public static void SetString(string key, string value)
 		{
 			Values[key] = value;

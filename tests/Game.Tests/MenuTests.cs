@@ -44,7 +44,7 @@ public class MenuTests : GameTest
 		Play("click MainMenu_Options_Button", "wait 1", "click Options_Music_Mute_Button");
 		Assert.Equal("Music: off", TextOf("Options_Music_Mute_Button"));
 		Assert.Equal(0, Save.gameMusicMute);
-		Assert.Equal(0, PlayerPrefs.GetInt("gameMusicMute"));
+		Assert.Equal("0", PlayerPrefs.GetString("gameMusicMute"));
 		Assert.True(Music.isPlaying);
 		Assert.Equal(0f, Music.volume);
 

@@ -37,7 +37,7 @@ public class PartsTests : GameTest
 		Assert.Equal((1, 1, "Inventory_Shop_Back_ShieldGen1"), (Save.statsItems["Inventory_Shop_Back_ShieldGen1"],
 			Save.statsItems["Inventory_Shop_Weapon_PlasmaMK1"], Save.statsEquippedBack));
 		Assert.Equal(26, Save.statsItems.Count);
-		Assert.Equal(1234, PlayerPrefs.GetInt("statsMoney"));
+		Assert.Equal("1234", PlayerPrefs.GetString("statsMoney"));
 		Assert.Equal("Jugar", TextOf("MainMenu_Start_Button"));
 	}
 
