@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using System.Runtime.CompilerServices;
 
 namespace UnityEngine
@@ -12,7 +11,6 @@ namespace UnityEngine
 	{
 		[NonSerialized] string _name;
 		[NonSerialized] internal bool destroyed;
-		[NonSerialized] internal bool pendingDestroy;
 
 		public virtual string name { get { return _name; } set { _name = value; } }
 
@@ -35,12 +33,11 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
-			GameObject source = original as GameObject ?? ((Component)original).gameObject;
-			GameObject clone = Host.Clone(source);
+			GameObject clone = Host.Clone((GameObject)original);
 			clone.transform.position = position;
 			clone.transform.rotation = rotation;
 			Host.Activate(clone);
-			return original is Component c ? clone.GetComponent(c.GetType()) : clone;
+			return clone;
 		}
 
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
@@ -49,7 +46,6 @@ namespace UnityEngine
 			foreach (GameObject go in Host.SceneObjects())
 			{
 				if (!go.activeInHierarchy) continue;
-				if (type.IsAssignableFrom(typeof(GameObject))) return go;
 				Component c = go.GetComponent(type);
 				if (c != null) return c;
 			}
@@ -145,19 +141,18 @@ namespace UnityEngine
 
 	public class Component : Object
 	{
-		[NonSerialized] internal GameObject owner;
-		[NonSerialized] internal bool awoken, started;
+		internal bool awoken, started;
 
-		public GameObject gameObject { get { return owner; } internal set { owner = value; } }
-		public Transform transform { get { return owner.transform; } }
-		public override string name { get { return owner.name; } set { owner.name = value; } }
-		public string tag { get { return owner.tag; } set { owner.tag = value; } }
+		public GameObject gameObject { get; internal set; }
+		public Transform transform { get { return gameObject.transform; } }
+		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
+		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 
-		public T GetComponent<T>() { return owner.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return owner.GetComponent(type); }
-		public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>() { return owner.GetComponentsInChildren<T>(); }
-		public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
+		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
+		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
+		public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
+		public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(); }
+		public void SendMessage(string methodName, object value) { gameObject.SendMessage(methodName, value); }
 	}
 
 	public class Behaviour : Component
