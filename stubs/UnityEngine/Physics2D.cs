@@ -92,7 +92,8 @@ namespace UnityEngine
 		internal static void Simulate()
 		{
 			List<Collider2D> colliders = Live<Collider2D>();
-			List<Collider2D> ground = colliders.Where(c => !c.isTrigger && c.attachedRigidbody == null).ToList();
+			Dictionary<Collider2D, Rigidbody2D> bodyOf = colliders.ToDictionary(c => c, c => c.attachedRigidbody);
+			List<Collider2D> ground = colliders.Where(c => !c.isTrigger && bodyOf[c] == null).ToList();
 			foreach (Rigidbody2D body in Live<Rigidbody2D>())
 			{
 				if (!body.isKinematic) body.velocity = body.velocity + gravity * (body.gravityScale * Step);
@@ -122,7 +123,7 @@ namespace UnityEngine
 				{
 					Collider2D a = colliders[i], b = colliders[j];
 					if (!a.isTrigger && !b.isTrigger) continue;
-					Rigidbody2D ra = a.attachedRigidbody, rb = b.attachedRigidbody;
+					Rigidbody2D ra = bodyOf[a], rb = bodyOf[b];
 					if ((ra == null && rb == null) || (ra != null && ra == rb)) continue;
 					if (!Overlap(a.box, b.box)) continue;
 					now.Add((a, b));
