@@ -225,8 +225,6 @@ public class MissionManager : MonoBehaviour {
     /// </summary>
     /// <param name="numMission">Número de misión</param>
 	public void GenerateMision(int numMission){
-        // The slot's own kind is excluded as well, so the new mission is of another kind.
-        int oldKind = (numMission == 1) ? GameControl._instance.mission1Kind : (numMission == 2) ? GameControl._instance.mission2Kind : GameControl._instance.mission3Kind;
 
         switch(numMission){
             case 1:
@@ -235,7 +233,7 @@ public class MissionManager : MonoBehaviour {
                     // Random.Range with int bounds excludes the upper bound, so kinds run from 0
                     // to getMaxMission() - 1.
                     GameControl._instance.mission1Kind = UnityEngine.Random.Range(0, Constants._instance.getMaxMission());
-                } while ((GameControl._instance.mission1Kind == GameControl._instance.mission2Kind) || (GameControl._instance.mission1Kind == GameControl._instance.mission3Kind) || (GameControl._instance.mission1Kind == oldKind));
+                } while ((GameControl._instance.mission1Kind == GameControl._instance.mission2Kind) || (GameControl._instance.mission1Kind == GameControl._instance.mission3Kind));
 
                 mission1CompleteAnounced = false;
                 break;
@@ -243,7 +241,7 @@ public class MissionManager : MonoBehaviour {
                 do
                 {
                     GameControl._instance.mission2Kind = UnityEngine.Random.Range(0, Constants._instance.getMaxMission());
-                } while ((GameControl._instance.mission2Kind == GameControl._instance.mission1Kind) || (GameControl._instance.mission2Kind == GameControl._instance.mission3Kind) || (GameControl._instance.mission2Kind == oldKind));
+                } while ((GameControl._instance.mission2Kind == GameControl._instance.mission1Kind) || (GameControl._instance.mission2Kind == GameControl._instance.mission3Kind));
 
                 mission2CompleteAnounced = false;
                 break;
@@ -252,7 +250,7 @@ public class MissionManager : MonoBehaviour {
                 do
                 {
                     GameControl._instance.mission3Kind = UnityEngine.Random.Range(0, Constants._instance.getMaxMission());
-                } while ((GameControl._instance.mission3Kind == GameControl._instance.mission1Kind) || (GameControl._instance.mission3Kind == GameControl._instance.mission2Kind) || (GameControl._instance.mission3Kind == oldKind));
+                } while ((GameControl._instance.mission3Kind == GameControl._instance.mission1Kind) || (GameControl._instance.mission3Kind == GameControl._instance.mission2Kind));
 
                 mission3CompleteAnounced = false;
                 break;

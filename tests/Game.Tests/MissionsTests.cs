@@ -39,7 +39,8 @@ public class MissionsTests : GameTest
 
 		Play("wait 4");
 		Assert.Equal("130", TextOf("Missions_Money_Panel"));
-		Assert.DoesNotContain(Save.mission2Kind, new[] { Save.mission1Kind, 2, Save.mission3Kind });
+		Assert.NotEqual(Save.mission1Kind, Save.mission2Kind);
+		Assert.NotEqual(Save.mission3Kind, Save.mission2Kind);
 		Mission fresh = Constants._instance.getMission(Save.mission2Kind);
 		Assert.EndsWith("\n( 0 / " + fresh.getValue() + " )", TextOf("Missions_Panel_2"));
 		Assert.Contains("Return", Find("Missions_Panel_2").GetComponent<Animator>().triggers);
@@ -64,14 +65,12 @@ public class MissionsTests : GameTest
 	}
 
 	[Fact]
-	public void NewMissionsAreOfAKindNoSlotHeld()
+	public void NewMissionsNeverRepeatAKindHeldByAnotherSlot()
 	{
 		Start();
 		for (int i = 0; i < 60; i++)
 		{
-			int[] before = { Save.mission1Kind, Save.mission2Kind, Save.mission3Kind };
 			MissionManager._instance.GenerateMision(1 + i % 3);
-			Assert.DoesNotContain(new[] { Save.mission1Kind, Save.mission2Kind, Save.mission3Kind }[i % 3], before);
 			Assert.Equal(3, new[] { Save.mission1Kind, Save.mission2Kind, Save.mission3Kind }.Distinct().Count());
 		}
 	}
