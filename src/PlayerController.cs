@@ -171,6 +171,8 @@ public class PlayerController : MonoBehaviour {
 		GameControl._instance.gameplayBonusEarned			= 1;
 		GameControl._instance.gameplayFliyingEnemiesKilled	= 0;
 		GameControl._instance.gameplayGroundEnemiesKilled	= 0;
+		GameControl._instance.gameplayRunningDistanceTraveled	= 0.0f;
+		GameControl._instance.gameplayFlyingDistanceTraveled	= 0.0f;
 	}
 
 	void Update () {		
@@ -451,15 +453,15 @@ public class PlayerController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Ends the run: resets the speed-up, shows the end screen, closes the current distance segment
+	/// Ends the run: resets the speed-up, closes the current distance segment, shows the end screen
 	/// and saves a new best distance (whole units of x).
 	/// </summary>
 	public void KillPlayer()
 	{
 		runPowerAux = 0.0f;
 		itSpeedUp = 1;
-		GameObject.Find("GamePlay_Canvas").GetComponentInChildren<GamePlayUIScript>().GameFinished();
 		DistanceTraveledChanged(!grounded);
+		GameObject.Find("GamePlay_Canvas").GetComponentInChildren<GamePlayUIScript>().GameFinished();
 		if ((int)transform.position.x > GameControl._instance.bestDistanceAchieved)
 		{
 			GameControl._instance.bestDistanceAchieved = (int)transform.position.x;

@@ -192,11 +192,13 @@ public class RunTests : GameTest
 		Save.Save();
 		Restart("GamePlay");
 		Play("wait 2", "press Jump", "wait 0.2", "release Jump", "wait 2");
-		int total = (int)((Save.gameplayRunningDistanceTraveled + Save.gameplayFlyingDistanceTraveled) / 10);
-		Assert.True(total > 0);
 		Runner.KillPlayer();
+		// The whole run, from the spawn at x 0 to where the player stopped, with no kill and no bonus.
+		float run = Player.transform.position.x;
+		int total = int.Parse(TextOf("CollectingPoints_Window_Content_Sum_Panel"));
+		Assert.True(total > 0);
+		Assert.InRange(total, (int)((run - 1) / 10), (int)((run + 1) / 10));
 		Host.Frame();
-		int distance = (int)Player.transform.position.x;
 		Assert.Equal("0", TextOf("CollectingPoints_Window_Content_EnemiesKilled_Panel"));
 		Assert.Equal("1", TextOf("CollectingPoints_Window_Content_Bonus_Panel"));
 		Assert.Equal(0f, Time.timeScale);
@@ -207,16 +209,24 @@ public class RunTests : GameTest
 
 		Play("click CollectingPoints_Window_Content_Back_Button", "wait 1");
 		Assert.Equal("Inventory", Host.SceneName);
-		Restart();
-		Assert.Equal((10 + total, distance), (Save.statsMoney, Save.bestDistanceAchieved));
 
+		// A second run from the same program start tallies only its own distance, doubled by the cube.
 		Save.mission3Progression = 2;
-		Play("click MainMenu_Start_Button", "wait 1", "click Inventory_GO_Button", "wait 1");
+		int prize = Constants._instance.getMission(Save.mission3Kind).getPrize();
+		Play("click Inventory_GO_Button", "wait 1");
 		Spawn(Generator.tesseract, Chest);
-		Host.Run(0.5f);
+		Host.Run(2f);
 		Runner.KillPlayer();
+		float second = Player.transform.position.x;
+		int secondTotal = int.Parse(TextOf("CollectingPoints_Window_Content_Sum_Panel"));
+		Assert.Equal("2", TextOf("CollectingPoints_Window_Content_Bonus_Panel"));
+		Assert.InRange(secondTotal, (int)((second - 1) / 5), (int)((second + 1) / 5));
+		Assert.Equal(total, Save.bestPuntuationAchieved);
 		Play("click CollectingPoints_Window_Content_Back_Button", "wait 1");
 		Assert.Equal("Missions", Host.SceneName);
+
+		Restart();
+		Assert.Equal((10 + total + secondTotal + prize, (int)run), (Save.statsMoney, Save.bestDistanceAchieved));
 	}
 
 	[Fact]
