@@ -15,6 +15,7 @@ public class EnemyAirController : MonoBehaviour {
 	public GameObject sparks;
 
 	public int life = 10;
+	private bool dead;
 
 	private GameObject position1;
 	private GameObject position2;
@@ -126,9 +127,10 @@ public class EnemyAirController : MonoBehaviour {
 			this.life -= collision.gameObject.GetComponent<BulletController>().damage;
 		}
 
-		// Checked on every trigger, not only bullet hits, so any contact after life reaches zero
-		// also counts.
-		if(this.life <= 0){
+		// Checked on every trigger, not only bullet hits; dead keeps a second trigger before the
+		// deferred Destroy from counting the kill again.
+		if(this.life <= 0 && !this.dead){
+			this.dead = true;
 			AudioManager.instance.PlaySfx(eSfx.robotScream);
 			Destroy(this.transform.gameObject);
 			GameControl._instance.gameplayFliyingEnemiesKilled ++;

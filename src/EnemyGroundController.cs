@@ -18,6 +18,7 @@ public class EnemyGroundController : MonoBehaviour {
 	public GameObject sparks;
 
 	public int life = 10;
+	private bool dead;
 
 	// Use this for initialization
 	void Start () {
@@ -57,7 +58,9 @@ public class EnemyGroundController : MonoBehaviour {
 			this.life -= collision.gameObject.GetComponent<BulletController>().damage;
 		}
 
-		if(this.life <= 0){
+		// dead keeps a second trigger before the deferred Destroy from counting the kill again.
+		if(this.life <= 0 && !this.dead){
+			this.dead = true;
 			Destroy(this.transform.gameObject);
 			GameControl._instance.gameplayGroundEnemiesKilled ++;
 			NotificationCenter.DefaultCenter ().PostNotification (this, "GroundEnemyDefeated");

@@ -164,7 +164,7 @@ public class GameControl : MonoBehaviour
     public void Save()
     {
         BinaryFormatter bf = new BinaryFormatter();
-        FileStream file = File.Open(Application.persistentDataPath + "/playerInfo.dat", FileMode.OpenOrCreate); // Application.persistentDataPath is a string, so if you wanted you can put that into debug.log if you want to know where save games are located
+        using FileStream file = File.Open(Application.persistentDataPath + "/playerInfo.dat", FileMode.OpenOrCreate); // Application.persistentDataPath is a string, so if you wanted you can put that into debug.log if you want to know where save games are located
 
         PlayerData player = new PlayerData();
 
@@ -223,8 +223,8 @@ public class GameControl : MonoBehaviour
     }
 
     /// <summary>
-    /// Settings get defaults first. A save file then overwrites everything; without one, a fresh
-    /// profile is built. Either way, statsItems ends with exactly the 26 shop keys.
+    /// Settings get defaults first. A save file then overwrites everything; without a readable
+    /// one, a fresh profile is built. Either way, statsItems ends with exactly the 26 shop keys.
     /// </summary>
     public void Load()
     {
@@ -237,18 +237,28 @@ public class GameControl : MonoBehaviour
         gameControls = 0;
 
         FileInfo playerFile = new FileInfo(Application.persistentDataPath + "/playerInfo.dat");
+        PlayerData player = null;
         if (playerFile.Exists)
         {
             BinaryFormatter bf = new BinaryFormatter();
             // The binder is needed only for reading, so Save sets none.
             bf.Binder = new PlayerDataBinder();
-            FileStream file = File.Open(Application.persistentDataPath + "/playerInfo.dat", FileMode.OpenOrCreate);
-            // Deserialize throws here on a file with a different PlayerData layout or one not
-            // written by Save. Load then stops before preferences are written.
-            PlayerData player = (PlayerData)bf.Deserialize(file);
+            using FileStream file = File.Open(Application.persistentDataPath + "/playerInfo.dat", FileMode.OpenOrCreate);
+            // Deserialize throws here on a damaged file, one with a different PlayerData layout
+            // or one not written by Save. That file is then read as no save: a fresh profile is
+            // built and the next Save writes over it.
+            try
+            {
+                player = (PlayerData)bf.Deserialize(file);
+            }
+            catch (SerializationException e)
+            {
+                Debug.Log(e.Message);
+            }
             file.Close();
-
-
+        }
+        if (player != null)
+        {
             gameMusicMute = player.gameMusicMute;
             gameFxMute = player.gameFxMute;
             gameLanguage = player.gameLanguage;

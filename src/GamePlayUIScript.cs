@@ -80,14 +80,14 @@ public class GamePlayUIScript : MonoBehaviour {
             if (timeToShowButtons <= 0)
             {
                 timeToAnimateButtons -= Time.deltaTime;
-                // After 6 s the buttons fade over about 2.6 s, from alpha 1 down to the 0.4 they
+                // After 6 s the buttons fade over about 1.8 s, from alpha 1 down to the 0.4 they
                 // are then fixed at.
                 GameObject.Find("GamePlay_Jump_Button").GetComponent<Image>().color = new Color(1,1,1,timeToAnimateButtons/3.0f);
                 GameObject.Find("GamePlay_Fire_Button").GetComponent<Image>().color = new Color(1,1,1,timeToAnimateButtons/3.0f);
                 
                 
                 
-                if (timeToAnimateButtons <= 0.4f)
+                if (timeToAnimateButtons / 3.0f <= 0.4f)
                 {
                     showingButtons = false;
                     GameObject.Find("GamePlay_Jump_Button").GetComponent<Image>().color = new Color(1,1,1,0.4f);

@@ -77,10 +77,7 @@ public class InventoryUIScript : MonoBehaviour
 		
 		GameObject.Find("Inventory_Shop_Head_Title_Panel").GetComponentInChildren<Text>().text                            = MultiLanguage._instance.getLiteral("inventory.head");
 		GameObject.Find("Inventory_Shop_Head_Null_Button").GetComponentInChildren<Text>().text                            = MultiLanguage._instance.getLiteral("inventory.Inventory_Shop_Head_Null") + "\n" + MultiLanguage._instance.getLiteral("inventory.itemHeadNulldescription");
-		// This price label reads a different constants key than the item name. The price charged
-		// is whatever name the buy button passes to ShopBuyButton, so the label and the charge
-		// come from separate keys.
-		GameObject.Find("Inventory_Shop_Head_Null_Button_Buy").GetComponentInChildren<Text>().text                        = MultiLanguage._instance.getLiteral("inventory.buy") + "\n" + Constants._instance.GetInt("Inventory_Shop_Head_T1") + MultiLanguage._instance.getLiteral("inventory.currency");
+		GameObject.Find("Inventory_Shop_Head_Null_Button_Buy").GetComponentInChildren<Text>().text                        = MultiLanguage._instance.getLiteral("inventory.buy") + "\n" + Constants._instance.GetInt("Inventory_Shop_Head_Null") + MultiLanguage._instance.getLiteral("inventory.currency");
 		// A value of 1 in statsItems means the item is owned, and BuyFunction is the only place in
 		// this class that writes it. Every item key read here must exist in statsItems.
 		if (GameControl._instance.statsItems["Inventory_Shop_Head_Null"] == 1) {
@@ -128,7 +125,7 @@ public class InventoryUIScript : MonoBehaviour
 
 		GameObject.Find("Inventory_Shop_Back_Title_Panel").GetComponentInChildren<Text>().text                             = MultiLanguage._instance.getLiteral("inventory.back");
 		GameObject.Find("Inventory_Shop_Back_Null_Button").GetComponentInChildren<Text>().text                            = MultiLanguage._instance.getLiteral("inventory.Inventory_Shop_Back_Null") + "\n" + MultiLanguage._instance.getLiteral("inventory.itemBackNulldescription");
-		GameObject.Find("Inventory_Shop_Back_Null_Button_Buy").GetComponentInChildren<Text>().text                        = MultiLanguage._instance.getLiteral("inventory.buy") + "\n" + Constants._instance.GetInt("Inventory_Shop_Back_ShieldGen1") + MultiLanguage._instance.getLiteral("inventory.currency");
+		GameObject.Find("Inventory_Shop_Back_Null_Button_Buy").GetComponentInChildren<Text>().text                        = MultiLanguage._instance.getLiteral("inventory.buy") + "\n" + Constants._instance.GetInt("Inventory_Shop_Back_Null") + MultiLanguage._instance.getLiteral("inventory.currency");
 		if (GameControl._instance.statsItems["Inventory_Shop_Back_Null"] == 1) {
 			SetItemActive("Inventory_Shop_Back_Null");
 		}

@@ -471,7 +471,7 @@ public class PlayerController : MonoBehaviour {
 
 	/// <summary>
 	/// Closes the segment that just ended and opens the other. With ground true (just landed) the
-	/// span since the last take-off is added to the running total, e.g. flying-marker 10, x 25 adds
+	/// span since the last take-off is added to the flying total, e.g. flying-marker 10, x 25 adds
 	/// 15.
 	/// </summary>
 	public void DistanceTraveledChanged(bool ground) 
@@ -479,12 +479,12 @@ public class PlayerController : MonoBehaviour {
 			
 		if (ground){
 			distanceGroundTraveled = transform.position.x;
-			GameControl._instance.gameplayRunningDistanceTraveled += transform.position.x - distanceFliyingTraveled;
+			GameControl._instance.gameplayFlyingDistanceTraveled += transform.position.x - distanceFliyingTraveled;
 			NotificationCenter.DefaultCenter().PostNotification(this, "DistanceFliyingTraveled", transform.position.x - distanceFliyingTraveled);
 			distanceFliyingTraveled = transform.position.x;
 		} else {
 			distanceFliyingTraveled = transform.position.x;
-			GameControl._instance.gameplayFlyingDistanceTraveled += transform.position.x - distanceGroundTraveled;
+			GameControl._instance.gameplayRunningDistanceTraveled += transform.position.x - distanceGroundTraveled;
 			NotificationCenter.DefaultCenter().PostNotification(this, "DistanceGroundTraveled",transform.position.x - distanceGroundTraveled );
 			distanceGroundTraveled = transform.position.x;
 		}
@@ -492,12 +492,12 @@ public class PlayerController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Every timeToSpeedUp seconds adds runPowerUp to the extra run force. The check uses runPower,
-	/// which this method never changes, so runPowerMax does not cap the added force.
+	/// Every timeToSpeedUp seconds adds runPowerUp to the extra run force, until the base and extra
+	/// force together reach runPowerMax.
 	/// </summary>
 	public void SpeedUp()
 	{
-		if (runPower < runPowerMax)
+		if (runPower + runPowerAux < runPowerMax)
 		{
 			if (gametime > timeToSpeedUp)
 			{

@@ -42,18 +42,29 @@ public class PartsTests : GameTest
 	}
 
 	[Fact]
-	public void ASaveFileHoldingAnotherTypeIsRefused()
+	public void ADamagedOrForeignSaveFileGivesAFreshProfileThatTheNextSaveWritesOver()
 	{
-		using (FileStream file = File.Create(Path.Combine(saveFolder, "playerInfo.dat")))
+		string path = Path.Combine(saveFolder, "playerInfo.dat");
+		Start();
+		Save.Save();
+		byte[] saved = File.ReadAllBytes(path);
+		File.WriteAllBytes(path, saved.Take(saved.Length / 2).ToArray());
+		Restart();
+		Assert.Equal((0, 26), (Save.statsMoney, Save.statsItems.Count));
+		Save.statsMoney = 55;
+		Save.Save();
+		Restart();
+		Assert.Equal(55, Save.statsMoney);
+
+		using (FileStream file = File.Create(path))
 			new BinaryFormatter().Serialize(file, new Intruder());
-		StringWriter errors = new StringWriter();
-		TextWriter stderr = Console.Error;
-		Console.SetError(errors);
-		try { Start(); }
-		finally { Console.SetError(stderr); }
-		Assert.Contains("Unexpected type in save file: Intruder", errors.ToString());
-		Assert.Equal(0, Save.statsMoney);
-		Assert.Null(Save.statsItems);
+		StringWriter output = new StringWriter();
+		TextWriter stdout = Console.Out;
+		Console.SetOut(output);
+		try { Restart(); }
+		finally { Console.SetOut(stdout); }
+		Assert.Contains("Unexpected type in save file: Intruder", output.ToString());
+		Assert.Equal((0, 26), (Save.statsMoney, Save.statsItems.Count));
 	}
 
 	[Fact]

@@ -191,10 +191,15 @@ public class RunTests : GameTest
 		Save.statsMoney = 10;
 		Save.Save();
 		Restart("GamePlay");
-		Play("wait 2", "press Jump", "wait 0.2", "release Jump", "wait 2");
+		Play("wait 2");
+		float takeOff = Player.transform.position.x;
+		Play("press Jump", "wait 0.2", "release Jump", "wait 2");
 		Runner.KillPlayer();
 		// The whole run, from the spawn at x 0 to where the player stopped, with no kill and no bonus.
 		float run = Player.transform.position.x;
+		// Ground before the jump and after the landing counts as running, the jump between as flying.
+		Assert.InRange(Save.gameplayFlyingDistanceTraveled, 1, run - takeOff);
+		Assert.Equal(run, Save.gameplayRunningDistanceTraveled + Save.gameplayFlyingDistanceTraveled, 0.01f);
 		int total = int.Parse(TextOf("CollectingPoints_Window_Content_Sum_Panel"));
 		Assert.True(total > 0);
 		Assert.InRange(total, (int)((run - 1) / 10), (int)((run + 1) / 10));
