@@ -164,9 +164,9 @@ public class CreatorController : MonoBehaviour {
 				currentLevel = 2;
 				
 			} else {
-				var warehouseToPublicArea = Instantiate (fromGardenToLab, transform.position, Quaternion.identity) as GameObject;
-				warehouseToPublicArea.transform.localScale = new Vector3 (-1, 1, 1);
-				warehouseToPublicArea.transform.position = warehouseToPublicArea.transform.position + new Vector3(32, 0, 0);
+				var gardenToLab = Instantiate (fromGardenToLab, transform.position, Quaternion.identity) as GameObject;
+				gardenToLab.transform.localScale = new Vector3 (-1, 1, 1);
+				gardenToLab.transform.position = gardenToLab.transform.position + new Vector3(32, 0, 0);
 
 				transform.position = new Vector3 (transform.position.x + 48, 
 					transform.position.y,
