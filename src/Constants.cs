@@ -69,7 +69,7 @@ public class Constants : MonoBehaviour
     /// <summary>
     /// Returns the named item's price. An unknown name gives 0, the same as a Null item.
     /// </summary>
-    public int GetInt(string itemName)
+    public int GetPrice(string itemName)
     {
         Item auxItem;
         if (items.TryGetValue(itemName, out auxItem))

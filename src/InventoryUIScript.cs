@@ -77,34 +77,34 @@ public class InventoryUIScript : MonoBehaviour
 		
 		GameObject.Find("Inventory_Shop_Head_Title_Panel").GetComponentInChildren<Text>().text                            = MultiLanguage._instance.getLiteral("inventory.head");
 		GameObject.Find("Inventory_Shop_Head_Null_Button").GetComponentInChildren<Text>().text                            = MultiLanguage._instance.getLiteral("inventory.Inventory_Shop_Head_Null") + "\n" + MultiLanguage._instance.getLiteral("inventory.itemHeadNulldescription");
-		GameObject.Find("Inventory_Shop_Head_Null_Button_Buy").GetComponentInChildren<Text>().text                        = MultiLanguage._instance.getLiteral("inventory.buy") + "\n" + Constants._instance.GetInt("Inventory_Shop_Head_Null") + MultiLanguage._instance.getLiteral("inventory.currency");
+		GameObject.Find("Inventory_Shop_Head_Null_Button_Buy").GetComponentInChildren<Text>().text                        = MultiLanguage._instance.getLiteral("inventory.buy") + "\n" + Constants._instance.GetPrice("Inventory_Shop_Head_Null") + MultiLanguage._instance.getLiteral("inventory.currency");
 		// A value of 1 in statsItems means the item is owned, and BuyFunction is the only place in
 		// this class that writes it. Every item key read here must exist in statsItems.
 		if (GameControl._instance.statsItems["Inventory_Shop_Head_Null"] == 1) {
 			SetItemActive("Inventory_Shop_Head_Null");
 		}
 		GameObject.Find("Inventory_Shop_Head_T2_Button").GetComponentInChildren<Text>().text                              = MultiLanguage._instance.getLiteral("inventory.Inventory_Shop_Head_T2") + "\n" + MultiLanguage._instance.getLiteral("inventory.itemHeadT2description");
-		GameObject.Find("Inventory_Shop_Head_T2_Button_Buy").GetComponentInChildren<Text>().text                          = MultiLanguage._instance.getLiteral("inventory.buy") + "\n" + Constants._instance.GetInt("Inventory_Shop_Head_T2") + MultiLanguage._instance.getLiteral("inventory.currency");
+		GameObject.Find("Inventory_Shop_Head_T2_Button_Buy").GetComponentInChildren<Text>().text                          = MultiLanguage._instance.getLiteral("inventory.buy") + "\n" + Constants._instance.GetPrice("Inventory_Shop_Head_T2") + MultiLanguage._instance.getLiteral("inventory.currency");
 		if (GameControl._instance.statsItems["Inventory_Shop_Head_T2"] == 1) {
 			SetItemActive("Inventory_Shop_Head_T2");
 		}
 		GameObject.Find("Inventory_Shop_Head_T3_Button").GetComponentInChildren<Text>().text                              = MultiLanguage._instance.getLiteral("inventory.Inventory_Shop_Head_T3") + "\n" +MultiLanguage._instance.getLiteral("inventory.itemHeadT3description");
-		GameObject.Find("Inventory_Shop_Head_T3_Button_Buy").GetComponentInChildren<Text>().text                          = MultiLanguage._instance.getLiteral("inventory.buy") + "\n" + Constants._instance.GetInt("Inventory_Shop_Head_T3") + MultiLanguage._instance.getLiteral("inventory.currency");
+		GameObject.Find("Inventory_Shop_Head_T3_Button_Buy").GetComponentInChildren<Text>().text                          = MultiLanguage._instance.getLiteral("inventory.buy") + "\n" + Constants._instance.GetPrice("Inventory_Shop_Head_T3") + MultiLanguage._instance.getLiteral("inventory.currency");
 		if (GameControl._instance.statsItems["Inventory_Shop_Head_T3"] == 1) {
 			SetItemActive("Inventory_Shop_Head_T3");
 		}
 		GameObject.Find("Inventory_Shop_Head_MDK_Button").GetComponentInChildren<Text>().text                             = MultiLanguage._instance.getLiteral("inventory.Inventory_Shop_Head_MDK") + "\n" + MultiLanguage._instance.getLiteral("inventory.itemHeadMDKdescription");
-		GameObject.Find("Inventory_Shop_Head_MDK_Button_Buy").GetComponentInChildren<Text>().text                         = MultiLanguage._instance.getLiteral("inventory.buy") + "\n" + Constants._instance.GetInt("Inventory_Shop_Head_MDK") + MultiLanguage._instance.getLiteral("inventory.currency");
+		GameObject.Find("Inventory_Shop_Head_MDK_Button_Buy").GetComponentInChildren<Text>().text                         = MultiLanguage._instance.getLiteral("inventory.buy") + "\n" + Constants._instance.GetPrice("Inventory_Shop_Head_MDK") + MultiLanguage._instance.getLiteral("inventory.currency");
 		if (GameControl._instance.statsItems["Inventory_Shop_Head_MDK"] == 1) {
 			SetItemActive("Inventory_Shop_Head_MDK");
 		}
 		GameObject.Find("Inventory_Shop_Head_VR_Button").GetComponentInChildren<Text>().text                              = MultiLanguage._instance.getLiteral("inventory.Inventory_Shop_Head_VR") + "\n" + MultiLanguage._instance.getLiteral("inventory.itemHeadVRdescription");
-		GameObject.Find("Inventory_Shop_Head_VR_Button_Buy").GetComponentInChildren<Text>().text                          = MultiLanguage._instance.getLiteral("inventory.buy") + "\n" + Constants._instance.GetInt("Inventory_Shop_Head_VR") + MultiLanguage._instance.getLiteral("inventory.currency");
+		GameObject.Find("Inventory_Shop_Head_VR_Button_Buy").GetComponentInChildren<Text>().text                          = MultiLanguage._instance.getLiteral("inventory.buy") + "\n" + Constants._instance.GetPrice("Inventory_Shop_Head_VR") + MultiLanguage._instance.getLiteral("inventory.currency");
 		if (GameControl._instance.statsItems["Inventory_Shop_Head_VR"] == 1) {
 			SetItemActive("Inventory_Shop_Head_VR");
 		}
 		GameObject.Find("Inventory_Shop_Head_Cube_Button").GetComponentInChildren<Text>().text                            = MultiLanguage._instance.getLiteral("inventory.Inventory_Shop_Head_Cube") + "\n" + MultiLanguage._instance.getLiteral("inventory.itemHeadCubedescription");
-		GameObject.Find("Inventory_Shop_Head_Cube_Button_Buy").GetComponentInChildren<Text>().text                        = MultiLanguage._instance.getLiteral("inventory.buy") + "\n" + Constants._instance.GetInt("Inventory_Shop_Head_Cube") + MultiLanguage._instance.getLiteral("inventory.currency");
+		GameObject.Find("Inventory_Shop_Head_Cube_Button_Buy").GetComponentInChildren<Text>().text                        = MultiLanguage._instance.getLiteral("inventory.buy") + "\n" + Constants._instance.GetPrice("Inventory_Shop_Head_Cube") + MultiLanguage._instance.getLiteral("inventory.currency");
 		if (GameControl._instance.statsItems["Inventory_Shop_Head_Cube"] == 1) {
 			SetItemActive("Inventory_Shop_Head_Cube");
 		}
@@ -125,27 +125,27 @@ public class InventoryUIScript : MonoBehaviour
 
 		GameObject.Find("Inventory_Shop_Back_Title_Panel").GetComponentInChildren<Text>().text                             = MultiLanguage._instance.getLiteral("inventory.back");
 		GameObject.Find("Inventory_Shop_Back_Null_Button").GetComponentInChildren<Text>().text                            = MultiLanguage._instance.getLiteral("inventory.Inventory_Shop_Back_Null") + "\n" + MultiLanguage._instance.getLiteral("inventory.itemBackNulldescription");
-		GameObject.Find("Inventory_Shop_Back_Null_Button_Buy").GetComponentInChildren<Text>().text                        = MultiLanguage._instance.getLiteral("inventory.buy") + "\n" + Constants._instance.GetInt("Inventory_Shop_Back_Null") + MultiLanguage._instance.getLiteral("inventory.currency");
+		GameObject.Find("Inventory_Shop_Back_Null_Button_Buy").GetComponentInChildren<Text>().text                        = MultiLanguage._instance.getLiteral("inventory.buy") + "\n" + Constants._instance.GetPrice("Inventory_Shop_Back_Null") + MultiLanguage._instance.getLiteral("inventory.currency");
 		if (GameControl._instance.statsItems["Inventory_Shop_Back_Null"] == 1) {
 			SetItemActive("Inventory_Shop_Back_Null");
 		}
 		GameObject.Find("Inventory_Shop_Back_ShieldGen1_Button").GetComponentInChildren<Text>().text                      = MultiLanguage._instance.getLiteral("inventory.Inventory_Shop_Back_ShieldGen1") + "\n" + MultiLanguage._instance.getLiteral("inventory.itemBackShielddescription");
-		GameObject.Find("Inventory_Shop_Back_ShieldGen1_Button_Buy").GetComponentInChildren<Text>().text                  = MultiLanguage._instance.getLiteral("inventory.buy") + "\n" + Constants._instance.GetInt("Inventory_Shop_Back_ShieldGen1") + MultiLanguage._instance.getLiteral("inventory.currency");
+		GameObject.Find("Inventory_Shop_Back_ShieldGen1_Button_Buy").GetComponentInChildren<Text>().text                  = MultiLanguage._instance.getLiteral("inventory.buy") + "\n" + Constants._instance.GetPrice("Inventory_Shop_Back_ShieldGen1") + MultiLanguage._instance.getLiteral("inventory.currency");
 		if (GameControl._instance.statsItems["Inventory_Shop_Back_ShieldGen1"] == 1) {
 			SetItemActive("Inventory_Shop_Back_ShieldGen1");
 		}
 		GameObject.Find("Inventory_Shop_Back_Drone1_Button").GetComponentInChildren<Text>().text                          = MultiLanguage._instance.getLiteral("inventory.Inventory_Shop_Back_Drone1") + "\n" + MultiLanguage._instance.getLiteral("inventory.itemBackDronedescription");
-		GameObject.Find("Inventory_Shop_Back_Drone1_Button_Buy").GetComponentInChildren<Text>().text                      = MultiLanguage._instance.getLiteral("inventory.buy") + "\n" + Constants._instance.GetInt("Inventory_Shop_Back_Drone1") + MultiLanguage._instance.getLiteral("inventory.currency");
+		GameObject.Find("Inventory_Shop_Back_Drone1_Button_Buy").GetComponentInChildren<Text>().text                      = MultiLanguage._instance.getLiteral("inventory.buy") + "\n" + Constants._instance.GetPrice("Inventory_Shop_Back_Drone1") + MultiLanguage._instance.getLiteral("inventory.currency");
 		if (GameControl._instance.statsItems["Inventory_Shop_Back_Drone1"] == 1) {
 			SetItemActive("Inventory_Shop_Back_Drone1");
 		}
 		GameObject.Find("Inventory_Shop_Back_Nano1_Button").GetComponentInChildren<Text>().text                           = MultiLanguage._instance.getLiteral("inventory.Inventory_Shop_Back_Nano1") + "\n" + MultiLanguage._instance.getLiteral("inventory.itemBackNanodescription");
-		GameObject.Find("Inventory_Shop_Back_Nano1_Button_Buy").GetComponentInChildren<Text>().text                       = MultiLanguage._instance.getLiteral("inventory.buy") + "\n" + Constants._instance.GetInt("Inventory_Shop_Back_Nano1") + MultiLanguage._instance.getLiteral("inventory.currency");
+		GameObject.Find("Inventory_Shop_Back_Nano1_Button_Buy").GetComponentInChildren<Text>().text                       = MultiLanguage._instance.getLiteral("inventory.buy") + "\n" + Constants._instance.GetPrice("Inventory_Shop_Back_Nano1") + MultiLanguage._instance.getLiteral("inventory.currency");
 		if (GameControl._instance.statsItems["Inventory_Shop_Back_Nano1"] == 1) {
 			SetItemActive("Inventory_Shop_Back_Nano1");
 		}
 		GameObject.Find("Inventory_Shop_Back_Tasty1_Button").GetComponentInChildren<Text>().text                          = MultiLanguage._instance.getLiteral("inventory.Inventory_Shop_Back_Tasty1") + "\n" + MultiLanguage._instance.getLiteral("inventory.itemBackTastydescription");
-		GameObject.Find("Inventory_Shop_Back_Tasty1_Button_Buy").GetComponentInChildren<Text>().text                      = MultiLanguage._instance.getLiteral("inventory.buy") + "\n" + Constants._instance.GetInt("Inventory_Shop_Back_Tasty1") + MultiLanguage._instance.getLiteral("inventory.currency");
+		GameObject.Find("Inventory_Shop_Back_Tasty1_Button_Buy").GetComponentInChildren<Text>().text                      = MultiLanguage._instance.getLiteral("inventory.buy") + "\n" + Constants._instance.GetPrice("Inventory_Shop_Back_Tasty1") + MultiLanguage._instance.getLiteral("inventory.currency");
 		if (GameControl._instance.statsItems["Inventory_Shop_Back_Tasty1"] == 1) {
 			SetItemActive("Inventory_Shop_Back_Tasty1");
 		}
@@ -156,32 +156,32 @@ public class InventoryUIScript : MonoBehaviour
 		
 		
 		GameObject.Find("Inventory_Shop_Weapon_Title_Panel").GetComponentInChildren<Text>().text                          = MultiLanguage._instance.getLiteral("inventory.weapon");
-		GameObject.Find("Inventory_Shop_Weapon_Null_Button_Buy").GetComponentInChildren<Text>().text                      = MultiLanguage._instance.getLiteral("inventory.buy") + "\n" + Constants._instance.GetInt("Inventory_Shop_Weapon_Null") + MultiLanguage._instance.getLiteral("inventory.currency");
+		GameObject.Find("Inventory_Shop_Weapon_Null_Button_Buy").GetComponentInChildren<Text>().text                      = MultiLanguage._instance.getLiteral("inventory.buy") + "\n" + Constants._instance.GetPrice("Inventory_Shop_Weapon_Null") + MultiLanguage._instance.getLiteral("inventory.currency");
 		GameObject.Find("Inventory_Shop_Weapon_Null_Button").GetComponentInChildren<Text>().text                          = MultiLanguage._instance.getLiteral("inventory.Inventory_Shop_Weapon_Null") + "\n" + MultiLanguage._instance.getLiteral("inventory.itemWeaponNulldescription");
 		if (GameControl._instance.statsItems["Inventory_Shop_Weapon_Null"] == 1) {
 			SetItemActive("Inventory_Shop_Weapon_Null");
 		}
-		GameObject.Find("Inventory_Shop_Weapon_PlasmaMK2_Button_Buy").GetComponentInChildren<Text>().text                 = MultiLanguage._instance.getLiteral("inventory.buy") + "\n" + Constants._instance.GetInt("Inventory_Shop_Weapon_PlasmaMK2") + MultiLanguage._instance.getLiteral("inventory.currency");
+		GameObject.Find("Inventory_Shop_Weapon_PlasmaMK2_Button_Buy").GetComponentInChildren<Text>().text                 = MultiLanguage._instance.getLiteral("inventory.buy") + "\n" + Constants._instance.GetPrice("Inventory_Shop_Weapon_PlasmaMK2") + MultiLanguage._instance.getLiteral("inventory.currency");
 		GameObject.Find("Inventory_Shop_Weapon_PlasmaMK2_Button").GetComponentInChildren<Text>().text                     = MultiLanguage._instance.getLiteral("inventory.Inventory_Shop_Weapon_PlasmaMK2") + "\n" + MultiLanguage._instance.getLiteral("inventory.itemWeaponPlasmaMK2description");
 		if (GameControl._instance.statsItems["Inventory_Shop_Weapon_PlasmaMK2"] == 1) {
 			SetItemActive("Inventory_Shop_Weapon_PlasmaMK2");
 		}
-		GameObject.Find("Inventory_Shop_Weapon_PlasmaMK3_Button_Buy").GetComponentInChildren<Text>().text                 = MultiLanguage._instance.getLiteral("inventory.buy") + "\n" + Constants._instance.GetInt("Inventory_Shop_Weapon_PlasmaMK3") + MultiLanguage._instance.getLiteral("inventory.currency");
+		GameObject.Find("Inventory_Shop_Weapon_PlasmaMK3_Button_Buy").GetComponentInChildren<Text>().text                 = MultiLanguage._instance.getLiteral("inventory.buy") + "\n" + Constants._instance.GetPrice("Inventory_Shop_Weapon_PlasmaMK3") + MultiLanguage._instance.getLiteral("inventory.currency");
 		GameObject.Find("Inventory_Shop_Weapon_PlasmaMK3_Button").GetComponentInChildren<Text>().text                     = MultiLanguage._instance.getLiteral("inventory.Inventory_Shop_Weapon_PlasmaMK3") + "\n" + MultiLanguage._instance.getLiteral("inventory.itemWeaponPlasmaMK3description");
 		if (GameControl._instance.statsItems["Inventory_Shop_Weapon_PlasmaMK3"] == 1) {
 			SetItemActive("Inventory_Shop_Weapon_PlasmaMK3");
 		}
-		GameObject.Find("Inventory_Shop_Weapon_PlasmaMK4_Button_Buy").GetComponentInChildren<Text>().text                 = MultiLanguage._instance.getLiteral("inventory.buy") + "\n" + Constants._instance.GetInt("Inventory_Shop_Weapon_PlasmaMK4") + MultiLanguage._instance.getLiteral("inventory.currency");
+		GameObject.Find("Inventory_Shop_Weapon_PlasmaMK4_Button_Buy").GetComponentInChildren<Text>().text                 = MultiLanguage._instance.getLiteral("inventory.buy") + "\n" + Constants._instance.GetPrice("Inventory_Shop_Weapon_PlasmaMK4") + MultiLanguage._instance.getLiteral("inventory.currency");
 		GameObject.Find("Inventory_Shop_Weapon_PlasmaMK4_Button").GetComponentInChildren<Text>().text                     = MultiLanguage._instance.getLiteral("inventory.Inventory_Shop_Weapon_PlasmaMK4") + "\n" + MultiLanguage._instance.getLiteral("inventory.itemWeaponPlasmaMK4description");
 		if (GameControl._instance.statsItems["Inventory_Shop_Weapon_PlasmaMK4"] == 1) {
 			SetItemActive("Inventory_Shop_Weapon_PlasmaMK4");
 		}
-		GameObject.Find("Inventory_Shop_Weapon_PlasmaMK5_Button_Buy").GetComponentInChildren<Text>().text                 = MultiLanguage._instance.getLiteral("inventory.buy") + "\n" + Constants._instance.GetInt("Inventory_Shop_Weapon_PlasmaMK5") + MultiLanguage._instance.getLiteral("inventory.currency");
+		GameObject.Find("Inventory_Shop_Weapon_PlasmaMK5_Button_Buy").GetComponentInChildren<Text>().text                 = MultiLanguage._instance.getLiteral("inventory.buy") + "\n" + Constants._instance.GetPrice("Inventory_Shop_Weapon_PlasmaMK5") + MultiLanguage._instance.getLiteral("inventory.currency");
 		GameObject.Find("Inventory_Shop_Weapon_PlasmaMK5_Button").GetComponentInChildren<Text>().text                     = MultiLanguage._instance.getLiteral("inventory.Inventory_Shop_Weapon_PlasmaMK5") + "\n" + MultiLanguage._instance.getLiteral("inventory.itemWeaponPlasmaMK5description");
 		if (GameControl._instance.statsItems["Inventory_Shop_Weapon_PlasmaMK5"] == 1) {
 			SetItemActive("Inventory_Shop_Weapon_PlasmaMK5");
 		}
-		GameObject.Find("Inventory_Shop_Weapon_PlasmaMK6_Button_Buy").GetComponentInChildren<Text>().text                 = MultiLanguage._instance.getLiteral("inventory.buy") + "\n" + Constants._instance.GetInt("Inventory_Shop_Weapon_PlasmaMK6") + MultiLanguage._instance.getLiteral("inventory.currency");
+		GameObject.Find("Inventory_Shop_Weapon_PlasmaMK6_Button_Buy").GetComponentInChildren<Text>().text                 = MultiLanguage._instance.getLiteral("inventory.buy") + "\n" + Constants._instance.GetPrice("Inventory_Shop_Weapon_PlasmaMK6") + MultiLanguage._instance.getLiteral("inventory.currency");
 		GameObject.Find("Inventory_Shop_Weapon_PlasmaMK6_Button").GetComponentInChildren<Text>().text                     = MultiLanguage._instance.getLiteral("inventory.Inventory_Shop_Weapon_PlasmaMK6") + "\n" + MultiLanguage._instance.getLiteral("inventory.itemWeaponPlasmaMK6description");
 		if (GameControl._instance.statsItems["Inventory_Shop_Weapon_PlasmaMK6"] == 1) {
 			SetItemActive("Inventory_Shop_Weapon_PlasmaMK6");
@@ -194,32 +194,32 @@ public class InventoryUIScript : MonoBehaviour
 		
 		GameObject.Find("Inventory_Shop_Feet_Title_Panel").GetComponentInChildren<Text>().text                            = MultiLanguage._instance.getLiteral("inventory.feet");
 		GameObject.Find("Inventory_Shop_Feet_Null_Button").GetComponentInChildren<Text>().text                            = MultiLanguage._instance.getLiteral("inventory.Inventory_Shop_Feet_Null") + "\n" + MultiLanguage._instance.getLiteral("inventory.itemFeetNulldescription");
-		GameObject.Find("Inventory_Shop_Feet_Null_Button_Buy").GetComponentInChildren<Text>().text                        = MultiLanguage._instance.getLiteral("inventory.buy") + "\n" + Constants._instance.GetInt("Inventory_Shop_Feet_Null") + MultiLanguage._instance.getLiteral("inventory.currency");
+		GameObject.Find("Inventory_Shop_Feet_Null_Button_Buy").GetComponentInChildren<Text>().text                        = MultiLanguage._instance.getLiteral("inventory.buy") + "\n" + Constants._instance.GetPrice("Inventory_Shop_Feet_Null") + MultiLanguage._instance.getLiteral("inventory.currency");
 		if (GameControl._instance.statsItems["Inventory_Shop_Feet_Null"] == 1) {
 			SetItemActive("Inventory_Shop_Feet_Null");
 		}
 		GameObject.Find("Inventory_Shop_Feet_Slowly_Button").GetComponentInChildren<Text>().text                          = MultiLanguage._instance.getLiteral("inventory.Inventory_Shop_Feet_Slowly") + "\n" + MultiLanguage._instance.getLiteral("inventory.itemFeetSlowlydescription");
-		GameObject.Find("Inventory_Shop_Feet_Slowly_Button_Buy").GetComponentInChildren<Text>().text                      = MultiLanguage._instance.getLiteral("inventory.buy") + "\n" + Constants._instance.GetInt("Inventory_Shop_Feet_Slowly") + MultiLanguage._instance.getLiteral("inventory.currency");
+		GameObject.Find("Inventory_Shop_Feet_Slowly_Button_Buy").GetComponentInChildren<Text>().text                      = MultiLanguage._instance.getLiteral("inventory.buy") + "\n" + Constants._instance.GetPrice("Inventory_Shop_Feet_Slowly") + MultiLanguage._instance.getLiteral("inventory.currency");
 		if (GameControl._instance.statsItems["Inventory_Shop_Feet_Slowly"] == 1) {
 			SetItemActive("Inventory_Shop_Feet_Slowly");
 		}
 		GameObject.Find("Inventory_Shop_Feet_Speedy_Button").GetComponentInChildren<Text>().text                          = MultiLanguage._instance.getLiteral("inventory.Inventory_Shop_Feet_Speedy") + "\n" + MultiLanguage._instance.getLiteral("inventory.itemFeetSpeedydescription");
-		GameObject.Find("Inventory_Shop_Feet_Speedy_Button_Buy").GetComponentInChildren<Text>().text                      = MultiLanguage._instance.getLiteral("inventory.buy") + "\n" + Constants._instance.GetInt("Inventory_Shop_Feet_Speedy") + MultiLanguage._instance.getLiteral("inventory.currency");
+		GameObject.Find("Inventory_Shop_Feet_Speedy_Button_Buy").GetComponentInChildren<Text>().text                      = MultiLanguage._instance.getLiteral("inventory.buy") + "\n" + Constants._instance.GetPrice("Inventory_Shop_Feet_Speedy") + MultiLanguage._instance.getLiteral("inventory.currency");
 		if (GameControl._instance.statsItems["Inventory_Shop_Feet_Speedy"] == 1) {
 			SetItemActive("Inventory_Shop_Feet_Speedy");
 		}
 		GameObject.Find("Inventory_Shop_Feet_Hermes_Button").GetComponentInChildren<Text>().text                          = MultiLanguage._instance.getLiteral("inventory.Inventory_Shop_Feet_Hermes") + "\n" + MultiLanguage._instance.getLiteral("inventory.itemFeetHermesdescription");
-		GameObject.Find("Inventory_Shop_Feet_Hermes_Button_Buy").GetComponentInChildren<Text>().text                      = MultiLanguage._instance.getLiteral("inventory.buy") + "\n" + Constants._instance.GetInt("Inventory_Shop_Feet_Hermes") + MultiLanguage._instance.getLiteral("inventory.currency");
+		GameObject.Find("Inventory_Shop_Feet_Hermes_Button_Buy").GetComponentInChildren<Text>().text                      = MultiLanguage._instance.getLiteral("inventory.buy") + "\n" + Constants._instance.GetPrice("Inventory_Shop_Feet_Hermes") + MultiLanguage._instance.getLiteral("inventory.currency");
 		if (GameControl._instance.statsItems["Inventory_Shop_Feet_Hermes"] == 1) {
 			SetItemActive("Inventory_Shop_Feet_Hermes");
 		}
 		GameObject.Find("Inventory_Shop_Feet_IronMan_Button").GetComponentInChildren<Text>().text                         = MultiLanguage._instance.getLiteral("inventory.Inventory_Shop_Feet_IronMan") + "\n" + MultiLanguage._instance.getLiteral("inventory.itemFeetIronMandescription");
-		GameObject.Find("Inventory_Shop_Feet_IronMan_Button_Buy").GetComponentInChildren<Text>().text                     = MultiLanguage._instance.getLiteral("inventory.buy") + "\n" + Constants._instance.GetInt("Inventory_Shop_Feet_IronMan") + MultiLanguage._instance.getLiteral("inventory.currency");
+		GameObject.Find("Inventory_Shop_Feet_IronMan_Button_Buy").GetComponentInChildren<Text>().text                     = MultiLanguage._instance.getLiteral("inventory.buy") + "\n" + Constants._instance.GetPrice("Inventory_Shop_Feet_IronMan") + MultiLanguage._instance.getLiteral("inventory.currency");
 		if (GameControl._instance.statsItems["Inventory_Shop_Feet_IronMan"] == 1) {
 			SetItemActive("Inventory_Shop_Feet_IronMan");
 		}
 		GameObject.Find("Inventory_Shop_Feet_What_Button").GetComponentInChildren<Text>().text                            = MultiLanguage._instance.getLiteral("inventory.Inventory_Shop_Feet_What") + "\n" + MultiLanguage._instance.getLiteral("inventory.itemFeetWhatdescription");
-		GameObject.Find("Inventory_Shop_Feet_What_Button_Buy").GetComponentInChildren<Text>().text                        = MultiLanguage._instance.getLiteral("inventory.buy") + "\n" + Constants._instance.GetInt("Inventory_Shop_Feet_What") + MultiLanguage._instance.getLiteral("inventory.currency");
+		GameObject.Find("Inventory_Shop_Feet_What_Button_Buy").GetComponentInChildren<Text>().text                        = MultiLanguage._instance.getLiteral("inventory.buy") + "\n" + Constants._instance.GetPrice("Inventory_Shop_Feet_What") + MultiLanguage._instance.getLiteral("inventory.currency");
 		if (GameControl._instance.statsItems["Inventory_Shop_Feet_What"] == 1) {
 			SetItemActive("Inventory_Shop_Feet_What");
 		}
@@ -339,7 +339,7 @@ public class InventoryUIScript : MonoBehaviour
 	{
 		// objectName doubles as the constants key for the price, the statsItems key and the prefix
 		// of the button names. All four must use the same spelling.
-		int price = Constants._instance.GetInt(objectName);
+		int price = Constants._instance.GetPrice(objectName);
 		ModalPanelDetails question = new ModalPanelDetails();
 		// A price equal to the current money is allowed, which leaves a balance of zero. For
 		// example, a price of 300 with 300 money passes this check, and 0 remains.
