@@ -88,15 +88,15 @@ public class OptionsUIScript : MonoBehaviour
 	public void AboutButtonClick ()
 	{
 		AudioManager.instance.PlaySfx (eSfx.uiPopUp);
-		ModalPanelDetails testDetails = new ModalPanelDetails ();
+		ModalPanelDetails aboutDetails = new ModalPanelDetails ();
 		// Only button1 is filled; the other button details stay null.
-		testDetails.question = MultiLanguage._instance.getLiteral("options.aboutDetails");
-		testDetails.button1Details = new EventButtonDetails ();
-		testDetails.button1Details.buttonTitle = MultiLanguage._instance.getLiteral("common.accept");
-		testDetails.button1Details.action = () => {
+		aboutDetails.question = MultiLanguage._instance.getLiteral("options.aboutDetails");
+		aboutDetails.button1Details = new EventButtonDetails ();
+		aboutDetails.button1Details.buttonTitle = MultiLanguage._instance.getLiteral("common.accept");
+		aboutDetails.button1Details.action = () => {
 			AudioManager.instance.PlaySfx (eSfx.uiClick);
 		};
-		modalPanel.NewChoice (testDetails);
+		modalPanel.NewChoice (aboutDetails);
 	}
 
 	public void ControlButtonClick ()
