@@ -240,25 +240,21 @@ public class MissionsUIScript : MonoBehaviour
 			// GetComponentInChildren returns the first Text in hierarchy order, so the description
 			// Text must come before TextPrize.
 			missionPanel1.GetComponentInChildren<Text> ().text = MultiLanguage._instance.getLiteral (missionPath + ".0") + Constants._instance.getMission(GameControl._instance.mission1Kind).getValue() + MultiLanguage._instance.getLiteral (missionPath + ".1") + "\n( " + GameControl._instance.mission1Progression + " / " + Constants._instance.getMission(GameControl._instance.mission1Kind).getValue() + " )";
-			Sprite icono = GetIcon(Constants._instance.getMission(GameControl._instance.mission1Kind));
 			// [1] is the second Image found, in hierarchy order starting with the panel itself;
 			// reordering children changes which Image gets the icon.
-			missionPanel1.GetComponentsInChildren<Image>() [1].sprite = icono;
+			missionPanel1.GetComponentsInChildren<Image>() [1].sprite = GetIcon(Constants._instance.getMission(GameControl._instance.mission1Kind));
 			missionPanel1.transform.Find("TextPrize").GetComponent<Text>().text = "" + Constants._instance.getMission(GameControl._instance.mission1Kind).getPrize();
 			break;
 		case 2:
 			missionPath += Constants._instance.getMission(GameControl._instance.mission2Kind).getName();
 			missionPanel2.GetComponentInChildren<Text> ().text = MultiLanguage._instance.getLiteral (missionPath + ".0") + Constants._instance.getMission(GameControl._instance.mission2Kind).getValue() + MultiLanguage._instance.getLiteral (missionPath + ".1") + "\n( " + GameControl._instance.mission2Progression + " / " + Constants._instance.getMission(GameControl._instance.mission2Kind).getValue() + " )";
-			// icono is the variable declared in case 1; all switch sections share one scope.
-			icono = GetIcon(Constants._instance.getMission(GameControl._instance.mission2Kind));
-			missionPanel2.GetComponentsInChildren<Image>() [1].sprite = icono;
+			missionPanel2.GetComponentsInChildren<Image>() [1].sprite = GetIcon(Constants._instance.getMission(GameControl._instance.mission2Kind));
 			missionPanel2.transform.Find("TextPrize").GetComponent<Text>().text = "" + Constants._instance.getMission(GameControl._instance.mission2Kind).getPrize();
 			break;
 		case 3:
 			missionPath += Constants._instance.getMission(GameControl._instance.mission3Kind).getName();
 			missionPanel3.GetComponentInChildren<Text> ().text = MultiLanguage._instance.getLiteral (missionPath + ".0") + Constants._instance.getMission(GameControl._instance.mission3Kind).getValue() + MultiLanguage._instance.getLiteral (missionPath + ".1") + "\n( " + GameControl._instance.mission3Progression + " / " + Constants._instance.getMission(GameControl._instance.mission3Kind).getValue() + " )";
-			icono = GetIcon(Constants._instance.getMission(GameControl._instance.mission3Kind));
-			missionPanel3.GetComponentsInChildren<Image>() [1].sprite = icono;
+			missionPanel3.GetComponentsInChildren<Image>() [1].sprite = GetIcon(Constants._instance.getMission(GameControl._instance.mission3Kind));
 			missionPanel3.transform.Find("TextPrize").GetComponent<Text>().text = "" + Constants._instance.getMission(GameControl._instance.mission3Kind).getPrize();
 			break;
 		default:
