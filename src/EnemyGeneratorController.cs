@@ -66,7 +66,7 @@ public class EnemyGeneratorController : MonoBehaviour {
 	}
 
 	public void SpawnTesseract(){
-		GameObject t = (GameObject)Instantiate(this.tesseract, this.transform.position + new Vector3(0f,7.5f,0f), Quaternion.identity);
+		Instantiate(this.tesseract, this.transform.position + new Vector3(0f,7.5f,0f), Quaternion.identity);
 	}
 
 	// Function that generates a JSON enemy pack random
@@ -95,22 +95,22 @@ public class EnemyGeneratorController : MonoBehaviour {
 			switch((string)N[iJsonID]["enemies"][j]["name"]){
 				
 				case "LightningBoltTrapSmall":
-					GameObject tsmall = (GameObject)Instantiate(this.lightningBoltTrapSmall, this.transform.position + position, Quaternion.Euler(rotation));
+					Instantiate(this.lightningBoltTrapSmall, this.transform.position + position, Quaternion.Euler(rotation));
 					break;
 				case "LightningBoltTrap":
-					GameObject t = (GameObject)Instantiate(this.lightningBoltTrap, this.transform.position + position, Quaternion.Euler(rotation));
+					Instantiate(this.lightningBoltTrap, this.transform.position + position, Quaternion.Euler(rotation));
 					break;
 				case "LightningBoltREDTrap":
-					GameObject tred = (GameObject)Instantiate(this.lightningBoltREDTrap, this.transform.position + position, Quaternion.Euler(rotation));
+					Instantiate(this.lightningBoltREDTrap, this.transform.position + position, Quaternion.Euler(rotation));
 					break;
 				case "GroundEnemy":
-					GameObject g = (GameObject)Instantiate(this.groundEnemy, this.transform.position + position, Quaternion.Euler(rotation));
+					Instantiate(this.groundEnemy, this.transform.position + position, Quaternion.Euler(rotation));
 					break;
 				case "GroundEnemyBig":
-					GameObject gbig = (GameObject)Instantiate(this.groundEnemyBig, this.transform.position + position, Quaternion.Euler(rotation));
+					Instantiate(this.groundEnemyBig, this.transform.position + position, Quaternion.Euler(rotation));
 					break;
 				case "AirEnemy":
-					GameObject a = (GameObject)Instantiate(this.airEnemy, this.transform.position + position, Quaternion.Euler(rotation));
+					Instantiate(this.airEnemy, this.transform.position + position, Quaternion.Euler(rotation));
 					break;
 				// Unknown names are skipped without spawning anything.
 				default:
