@@ -34,32 +34,31 @@ public class AudioManager : MonoBehaviour
             //if not, set instance to this
             _instance = this;
             DontDestroyOnLoad(this.gameObject);
-            // Slots are read as _sfxClips[(int)eSfx], so each index must match its eSfx value.
-            // Pairs 0/1, 2/3 and 4/5 share a clip. Slot 6 holds EnemyDestroy2 and slot 7 holds
-            // EnemyDestroy1.
+            // Slots are read as _sfxClips[(int)eSfx]. The shoot, ui click/pop-up and hit pairs
+            // share a clip; robotScream holds EnemyDestroy2 and robotScreamBig EnemyDestroy1.
             _sfxClips = new AudioClip[18];
-            _sfxClips[0] = Resources.Load<AudioClip>("Sound/Sfx/sfx_Shoot");
-            _sfxClips[1] = Resources.Load<AudioClip>("Sound/Sfx/sfx_Shoot");
-            _sfxClips[2] = Resources.Load<AudioClip>("Sound/Sfx/sfx_Accept");
-            _sfxClips[3] = Resources.Load<AudioClip>("Sound/Sfx/sfx_Accept");
-            _sfxClips[4] = Resources.Load<AudioClip>("Sound/Sfx/sfx_PlayerDamage");
-            _sfxClips[5] = Resources.Load<AudioClip>("Sound/Sfx/sfx_PlayerDamage");
-            _sfxClips[7] = Resources.Load<AudioClip>("Sound/Sfx/sfx_EnemyDestroy1");
-            _sfxClips[6] = Resources.Load<AudioClip>("Sound/Sfx/sfx_EnemyDestroy2");
-            _sfxClips[8] = Resources.Load<AudioClip>("Sound/Sfx/sfx_JetPack1");
-            _sfxClips[9] = Resources.Load<AudioClip>("Sound/Sfx/sfx_Cancel");
-            _sfxClips[10] = Resources.Load<AudioClip>("Sound/Sfx/sfx_Money");
-            _sfxClips[11] = Resources.Load<AudioClip>("Sound/Sfx/sfx_AlertAchievement");
-            _sfxClips[12] = Resources.Load<AudioClip>("Sound/Sfx/sfx_AlertSpeedUp2");
-            _sfxClips[13] = Resources.Load<AudioClip>("Sound/Sfx/sfx_CompleteMission");
-            _sfxClips[14] = Resources.Load<AudioClip>("Sound/Sfx/sfx_NewMission");
-            _sfxClips[15] = Resources.Load<AudioClip>("Sound/Sfx/sfx_cube");
-            _sfxClips[16] = Resources.Load<AudioClip>("Sound/Sfx/sfx_Equip");
-            _sfxClips[17] = Resources.Load<AudioClip>("Sound/Sfx/sfx_Buy");
+            _sfxClips[(int)eSfx.shootSoft] = Resources.Load<AudioClip>("Sound/Sfx/sfx_Shoot");
+            _sfxClips[(int)eSfx.shootHard] = Resources.Load<AudioClip>("Sound/Sfx/sfx_Shoot");
+            _sfxClips[(int)eSfx.uiClick] = Resources.Load<AudioClip>("Sound/Sfx/sfx_Accept");
+            _sfxClips[(int)eSfx.uiPopUp] = Resources.Load<AudioClip>("Sound/Sfx/sfx_Accept");
+            _sfxClips[(int)eSfx.hitElectric] = Resources.Load<AudioClip>("Sound/Sfx/sfx_PlayerDamage");
+            _sfxClips[(int)eSfx.hitGround] = Resources.Load<AudioClip>("Sound/Sfx/sfx_PlayerDamage");
+            _sfxClips[(int)eSfx.robotScreamBig] = Resources.Load<AudioClip>("Sound/Sfx/sfx_EnemyDestroy1");
+            _sfxClips[(int)eSfx.robotScream] = Resources.Load<AudioClip>("Sound/Sfx/sfx_EnemyDestroy2");
+            _sfxClips[(int)eSfx.jetPack] = Resources.Load<AudioClip>("Sound/Sfx/sfx_JetPack1");
+            _sfxClips[(int)eSfx.uiCancel] = Resources.Load<AudioClip>("Sound/Sfx/sfx_Cancel");
+            _sfxClips[(int)eSfx.uiMoney] = Resources.Load<AudioClip>("Sound/Sfx/sfx_Money");
+            _sfxClips[(int)eSfx.uiAlertMission] = Resources.Load<AudioClip>("Sound/Sfx/sfx_AlertAchievement");
+            _sfxClips[(int)eSfx.uiAlertSpeed] = Resources.Load<AudioClip>("Sound/Sfx/sfx_AlertSpeedUp2");
+            _sfxClips[(int)eSfx.uiCompleted] = Resources.Load<AudioClip>("Sound/Sfx/sfx_CompleteMission");
+            _sfxClips[(int)eSfx.uiNewMission] = Resources.Load<AudioClip>("Sound/Sfx/sfx_NewMission");
+            _sfxClips[(int)eSfx.cube] = Resources.Load<AudioClip>("Sound/Sfx/sfx_cube");
+            _sfxClips[(int)eSfx.uiEquip] = Resources.Load<AudioClip>("Sound/Sfx/sfx_Equip");
+            _sfxClips[(int)eSfx.uiBuy] = Resources.Load<AudioClip>("Sound/Sfx/sfx_Buy");
 
-            _musicClips = new string[2];
-            _musicClips[0] = "Sound/Music/TrackA";
-            _musicClips[1] = "Sound/Music/TrackB";
+            _musicClips = new string[(int)eMusic.MAX];
+            _musicClips[(int)eMusic.mainMenu] = "Sound/Music/TrackA";
+            _musicClips[(int)eMusic.gamePlay] = "Sound/Music/TrackB";
             // The music source is parented under this persistent object so it survives scene loads
             // with it.
             music = new GameObject("Music");
@@ -113,12 +112,11 @@ public class AudioManager : MonoBehaviour
 
     /// <summary>
     /// Skips playback while any object with the same clip name is active, including one made by
-    /// PlaySfx. Slots sharing a clip block each other: a playing slot 0 suppresses slot 1.
+    /// PlaySfx. Slots sharing a clip block each other: a playing shootSoft suppresses shootHard.
     /// </summary>
     public void PlayOnlyOneSfx(eSfx esfx)
     {
-        GameObject go1 = null;
-        go1 = GameObject.Find("SFX: " + _sfxClips[(int)esfx].name);
+        GameObject go1 = GameObject.Find("SFX: " + _sfxClips[(int)esfx].name);
 
         if (!go1)
         {
