@@ -54,25 +54,25 @@ public class PlayerDressing : MonoBehaviour {
 		}
 		switch(GameControl._instance.statsEquippedHead){
 		case "Inventory_Shop_Head_Null":
-			equippedHead = Instantiate(Inventory_Shop_Head_T1, new Vector3(0.0f, 0.0f, 0.0f), Quaternion.identity) as GameObject;
+			equippedHead = Instantiate(Inventory_Shop_Head_T1, Vector3.zero, Quaternion.identity) as GameObject;
 			break;
 		case "Inventory_Shop_Head_T1":
-			equippedHead = Instantiate(Inventory_Shop_Head_T1, new Vector3(0.0f, 0.0f, 0.0f), Quaternion.identity) as GameObject;
+			equippedHead = Instantiate(Inventory_Shop_Head_T1, Vector3.zero, Quaternion.identity) as GameObject;
 			break;
 		case "Inventory_Shop_Head_T2":
-			equippedHead = Instantiate(Inventory_Shop_Head_T2, new Vector3(0.0f, 0.0f, 0.0f), Quaternion.identity) as GameObject;
+			equippedHead = Instantiate(Inventory_Shop_Head_T2, Vector3.zero, Quaternion.identity) as GameObject;
 			break;
 		case "Inventory_Shop_Head_T3":
-			equippedHead = Instantiate(Inventory_Shop_Head_T3, new Vector3(0.0f, 0.0f, 0.0f), Quaternion.identity) as GameObject;
+			equippedHead = Instantiate(Inventory_Shop_Head_T3, Vector3.zero, Quaternion.identity) as GameObject;
 			break;
 		case "Inventory_Shop_Head_MDK":
-			equippedHead = Instantiate(Inventory_Shop_Head_MDK, new Vector3(0.0f, 0.0f, 0.0f), Quaternion.identity) as GameObject;
+			equippedHead = Instantiate(Inventory_Shop_Head_MDK, Vector3.zero, Quaternion.identity) as GameObject;
 			break;
 		case "Inventory_Shop_Head_VR":
-			equippedHead = Instantiate(Inventory_Shop_Head_VR, new Vector3(0.0f, 0.0f, 0.0f), Quaternion.identity) as GameObject;
+			equippedHead = Instantiate(Inventory_Shop_Head_VR, Vector3.zero, Quaternion.identity) as GameObject;
 			break;
 		case "Inventory_Shop_Head_Cube":
-			equippedHead = Instantiate(Inventory_Shop_Head_Cube, new Vector3(0.0f, 0.0f, 0.0f), Quaternion.identity) as GameObject;
+			equippedHead = Instantiate(Inventory_Shop_Head_Cube, Vector3.zero, Quaternion.identity) as GameObject;
 			break;
 		default:
 			change = false;
@@ -83,8 +83,8 @@ public class PlayerDressing : MonoBehaviour {
 			// Parenting then zeroing localPosition places the model exactly on the anchor,
 			// whatever world position it spawned at.
 			equippedHead.transform.parent = head;
-			equippedHead.transform.position = new Vector3(0.0f, 0.0f, 0.0f);
-			equippedHead.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
+			equippedHead.transform.position = Vector3.zero;
+			equippedHead.transform.localPosition = Vector3.zero;
 		}
 	}
 
@@ -97,25 +97,25 @@ public class PlayerDressing : MonoBehaviour {
 		// the MK1 model.
 		switch(GameControl._instance.statsEquippedWeapon){
 		case "Inventory_Shop_Weapon_Null":
-			equippedWeapon = Instantiate(Inventory_Shop_Weapon_PlasmaMK1, new Vector3(0.0f, 0.0f, 0.0f), Quaternion.identity) as GameObject;
+			equippedWeapon = Instantiate(Inventory_Shop_Weapon_PlasmaMK1, Vector3.zero, Quaternion.identity) as GameObject;
 			break;
 		case "Inventory_Shop_Weapon_PlasmaMK1":
-			equippedWeapon = Instantiate(Inventory_Shop_Weapon_PlasmaMK2, new Vector3(0.0f, 0.0f, 0.0f), Quaternion.identity) as GameObject;
+			equippedWeapon = Instantiate(Inventory_Shop_Weapon_PlasmaMK2, Vector3.zero, Quaternion.identity) as GameObject;
 			break;
 		case "Inventory_Shop_Weapon_PlasmaMK2":
-			equippedWeapon = Instantiate(Inventory_Shop_Weapon_PlasmaMK3, new Vector3(0.0f, 0.0f, 0.0f), Quaternion.identity) as GameObject;
+			equippedWeapon = Instantiate(Inventory_Shop_Weapon_PlasmaMK3, Vector3.zero, Quaternion.identity) as GameObject;
 			break;
 		case "Inventory_Shop_Weapon_PlasmaMK3":
-			equippedWeapon = Instantiate(Inventory_Shop_Weapon_PlasmaMK4, new Vector3(0.0f, 0.0f, 0.0f), Quaternion.identity) as GameObject;
+			equippedWeapon = Instantiate(Inventory_Shop_Weapon_PlasmaMK4, Vector3.zero, Quaternion.identity) as GameObject;
 			break;
 		case "Inventory_Shop_Weapon_PlasmaMK4":
-			equippedWeapon = Instantiate(Inventory_Shop_Weapon_PlasmaMK5, new Vector3(0.0f, 0.0f, 0.0f), Quaternion.identity) as GameObject;
+			equippedWeapon = Instantiate(Inventory_Shop_Weapon_PlasmaMK5, Vector3.zero, Quaternion.identity) as GameObject;
 			break;
 		case "Inventory_Shop_Weapon_PlasmaMK5":
-			equippedWeapon = Instantiate(Inventory_Shop_Weapon_PlasmaMK6, new Vector3(0.0f, 0.0f, 0.0f), Quaternion.identity) as GameObject;
+			equippedWeapon = Instantiate(Inventory_Shop_Weapon_PlasmaMK6, Vector3.zero, Quaternion.identity) as GameObject;
 			break;
 		case "Inventory_Shop_Weapon_PlasmaMK6":
-			equippedWeapon = Instantiate(Inventory_Shop_Weapon_PlasmaMK7, new Vector3(0.0f, 0.0f, 0.0f), Quaternion.identity) as GameObject;
+			equippedWeapon = Instantiate(Inventory_Shop_Weapon_PlasmaMK7, Vector3.zero, Quaternion.identity) as GameObject;
 			break;
 		default:
 			change = false;
@@ -124,8 +124,8 @@ public class PlayerDressing : MonoBehaviour {
 		if (change)
 		{
 			equippedWeapon.transform.parent = weapon;
-			equippedWeapon.transform.position = new Vector3(0.0f, 0.0f, 0.0f);
-			equippedWeapon.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
+			equippedWeapon.transform.position = Vector3.zero;
+			equippedWeapon.transform.localPosition = Vector3.zero;
 		}
 	}
 	public void ChangeBack(){
@@ -136,19 +136,19 @@ public class PlayerDressing : MonoBehaviour {
 		// Unlike head and weapon, the Null backpack has its own model.
 		switch (GameControl._instance.statsEquippedBack) {		
 		case "Inventory_Shop_Back_Null":
-			equippedBack = Instantiate (Inventory_Shop_Back_Null, new Vector3 (0.0f, 0.0f, 0.0f), Quaternion.identity) as GameObject;
+			equippedBack = Instantiate (Inventory_Shop_Back_Null, Vector3.zero, Quaternion.identity) as GameObject;
 			break;
 		case "Inventory_Shop_Back_ShieldGen1":
-			equippedBack = Instantiate (Inventory_Shop_Back_ShieldGen1, new Vector3 (0.0f, 0.0f, 0.0f), Quaternion.identity) as GameObject;
+			equippedBack = Instantiate (Inventory_Shop_Back_ShieldGen1, Vector3.zero, Quaternion.identity) as GameObject;
 			break;
 		case "Inventory_Shop_Back_Drone1":
-			equippedBack = Instantiate (Inventory_Shop_Back_Drone1, new Vector3 (0.0f, 0.0f, 0.0f), Quaternion.identity) as GameObject;
+			equippedBack = Instantiate (Inventory_Shop_Back_Drone1, Vector3.zero, Quaternion.identity) as GameObject;
 			break;
 		case "Inventory_Shop_Back_Nano1":
-			equippedBack = Instantiate (Inventory_Shop_Back_Nano1, new Vector3 (0.0f, 0.0f, 0.0f), Quaternion.identity) as GameObject;
+			equippedBack = Instantiate (Inventory_Shop_Back_Nano1, Vector3.zero, Quaternion.identity) as GameObject;
 			break;
 		case "Inventory_Shop_Back_Tasty1":
-			equippedBack = Instantiate (Inventory_Shop_Back_Tasty1, new Vector3 (0.0f, 0.0f, 0.0f), Quaternion.identity) as GameObject;
+			equippedBack = Instantiate (Inventory_Shop_Back_Tasty1, Vector3.zero, Quaternion.identity) as GameObject;
 			break;
 		default:
 			change = false;
@@ -157,8 +157,8 @@ public class PlayerDressing : MonoBehaviour {
 		if (change)
 		{
 			equippedBack.transform.parent = back;
-			equippedBack.transform.position = new Vector3 (0.0f, 0.0f, 0.0f);
-			equippedBack.transform.localPosition = new Vector3 (0.0f, 0.0f, 0.0f);
+			equippedBack.transform.position = Vector3.zero;
+			equippedBack.transform.localPosition = Vector3.zero;
 		}
 	}
 }

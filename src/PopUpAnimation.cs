@@ -13,7 +13,7 @@ public class PopUpAnimation : MonoBehaviour {
 		timeToRestoreSize = 0.5f;
 		// Integer Random.Range excludes its max, so the x and y offsets run from -50 to 49.
 		positionToAchieve = transform.position + new Vector3 (Random.Range (-50, 50), Random.Range (-50, 50), Random.Range (-10, -60));
-		transform.localScale = new Vector3(0, 0, 0);
+		transform.localScale = Vector3.zero;
 		timeToRestoreSize = Random.Range(2f,3f);
 		moneyBucketPosition = GameObject.Find ("MoneyBucketPosition").transform.position;
 		// Grows and scatters while timeToBucket ≥ 2, then flies to the bucket for 2 s; with 2.4,
@@ -30,7 +30,7 @@ public class PopUpAnimation : MonoBehaviour {
 			transform.position = Vector3.Lerp (transform.position, positionToAchieve, Time.deltaTime * timeToRestoreSize);
 		}else{
 			transform.position = Vector3.Lerp (transform.position, moneyBucketPosition, Time.deltaTime * 3);
-			transform.localScale = Vector3.Lerp (transform.localScale, new Vector3(0,0,0), Time.deltaTime * 3);
+			transform.localScale = Vector3.Lerp (transform.localScale, Vector3.zero, Time.deltaTime * 3);
 			if(timeToBucket < 0){
 				Destroy(this.gameObject);
 			}
