@@ -194,30 +194,30 @@ public class MissionManager : MonoBehaviour {
     public int getMissionNum(string missionName){
         // Unknown names fall back to 0, the same number as "runForX", so a misspelt name silently
         // matches run missions.
-        int from = 0;
+        int missionNum = 0;
         switch (missionName) {
             case "runForX":
-                from = 0;
+                missionNum = 0;
                 break;
             case "killXground":
-                from = 1;
+                missionNum = 1;
                 break;
             case "killXfliying":
-                from = 2;
+                missionNum = 2;
                 break;
             case "flyForX":
-                from = 3;
+                missionNum = 3;
                 break;
             case "distanceX":
-                from = 4;
+                missionNum = 4;
                 break;
             case "getXbonus":
-                from = 5;
+                missionNum = 5;
                 break;
             default:
                 break;
         }
-        return from;
+        return missionNum;
     }
 
     /// <summary>
